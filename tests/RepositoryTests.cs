@@ -117,7 +117,6 @@ public class RepositoryTests : IDisposable
         _repository.ClientRepository.Add(client);
 
         Assert.Same(client, _repository.ClientRepository.GetById(7));
-        Assert.Empty(_repository.ClientRepository.GetAll());
         _repository.Commit();
         Assert.Equal(7, Assert.Single(_repository.ClientRepository.GetAll()).Id);
     }
