@@ -25,7 +25,7 @@ public class DbRepository : IDbRepository
     private IDbRoleAssignmentRepository _roleAssignmentRepository;
     private IDbApiClientRepository _apiClientRepository;
     private IDbRefreshTokenRepository _refreshTokenRepository;
-    private IDbApiKeyRepository _apiKeRepository;
+    private IDbApiKeyRepository _apiKeyRepository;
     private IDbClientRepository _clientRepository;
     private IDbSMSRepository _smsRepository;
     private IDbServiceConfigurationStorageRepository _serviceConfigurationRepository;
@@ -49,7 +49,7 @@ public class DbRepository : IDbRepository
 
     public IDbRefreshTokenRepository RefreshTokenRepository => GetOrCreateRepository<IDbRefreshTokenRepository, DbRefreshTokenRepository>(ref _refreshTokenRepository);
 
-    public IDbApiKeyRepository ApiKeyRepository => GetOrCreateRepository<IDbApiKeyRepository, DbApiKeyRepository>(ref _apiKeRepository);
+    public IDbApiKeyRepository ApiKeyRepository => GetOrCreateRepository<IDbApiKeyRepository, DbApiKeyRepository>(ref _apiKeyRepository);
 
     public IDbClientRepository ClientRepository => GetOrCreateRepository<IDbClientRepository, DbClientRepository>(ref _clientRepository);
 
@@ -73,7 +73,7 @@ public class DbRepository : IDbRepository
         if (member != null)
             return member;
 
-        member = (TInterface) (object) typeof (TImpl).GetConstructor(new[] { typeof (ApplicationDbContext) }).Invoke(new object[] { _context });
+        member = (TInterface)typeof(TImpl).GetConstructor(new[] { typeof(ApplicationDbContext) }).Invoke(new object[] { _context });
         return member;
     }
 }
