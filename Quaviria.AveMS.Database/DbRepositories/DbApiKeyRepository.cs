@@ -57,10 +57,10 @@ public class DbApiKeyRepository : IDbApiKeyRepository
     /// </summary>
     public void RemoveApiKey(string keyHeader)
     {
-        var k = GetApiKey(keyHeader);
-        if (k == null)
+        var apiKey = GetApiKey(keyHeader);
+        if (apiKey == null)
             return;
-        RemoveApiKey(k);
+        RemoveApiKey(apiKey);
     }
 
     public void RemoveApiKeyByUserName(string userName)

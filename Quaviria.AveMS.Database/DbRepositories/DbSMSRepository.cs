@@ -50,9 +50,9 @@ public class DbSMSRepository : IDbSMSRepository
     /// </summary>
     public void RemoveSMS(int id)
     {
-        var d = GetSMS(id);
-        if (d == null)
+        var sms = GetSMS(id);
+        if (sms == null)
             return;
-        RemoveSMS(d);
+        RemoveSMS(sms);
     }
 }

@@ -29,8 +29,7 @@ public class DbServiceConfigurationStorageRepository : IDbServiceConfigurationSt
         if (storedConfigForService == null)
             return null;
 
-        var configuration = storedConfigForService.GetConfiguration<TConfig>();
-        return configuration;
+        return storedConfigForService.GetConfiguration<TConfig>();
     }
 
     /// <summary>
